@@ -16,7 +16,7 @@ public class Drawer : MonoBehaviour
 
     public void DrawerAction()
     {
-        anim.SetBool("isOpen", drawerIsOpen);
         drawerIsOpen = !drawerIsOpen;
+        anim.SetBool("isOpen", drawerIsOpen);
     }
 }

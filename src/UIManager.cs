@@ -80,23 +80,23 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void ShowStartUI()
     {
-        startUI.gameObject.SetActive(true);
         CheckAnimation();
+        startUI.gameObject.SetActive(true);
         StartCoroutine(FadeOutImage(7, startUI));
     }
 
     public void ShowEndUI()
     {
-        endUI.gameObject.SetActive(true); 
         CheckAnimation();
+        endUI.gameObject.SetActive(true); 
         StartCoroutine(FadeOutImage(3, endUI));
     }
     
 
     public void ShowMissingKeyUI()
     {
-        missingKeyUI.gameObject.SetActive(true);
         CheckAnimation();
+        missingKeyUI.gameObject.SetActive(true);
         StartCoroutine(FadeOutImage(3, missingKeyUI));
     }
 
@@ -107,20 +107,20 @@ public class UIManager : MonoBehaviour
     {
         if (doorIndex == 1)
         {
-            orangeDoorUI.gameObject.SetActive(true);
             CheckAnimation();
+            orangeDoorUI.gameObject.SetActive(true);
             StartCoroutine(FadeOutImage(3, orangeDoorUI));
         }
         if (doorIndex == 2)
         {
-            blueDoorUI.gameObject.SetActive(true);
             CheckAnimation();
+            blueDoorUI.gameObject.SetActive(true);
             StartCoroutine(FadeOutImage(3, blueDoorUI));
         }
         if (doorIndex == 3)
         {
-            purpleDoorUI.gameObject.SetActive(true);
             CheckAnimation();
+            purpleDoorUI.gameObject.SetActive(true);
             StartCoroutine(FadeOutImage(3, purpleDoorUI));
         }
     }
@@ -129,23 +129,23 @@ public class UIManager : MonoBehaviour
     {
         if (keyIndex == 1)
         {
-            orangeKeyUI.gameObject.SetActive(true);
             CheckAnimation();
+            orangeKeyUI.gameObject.SetActive(true);
             StartCoroutine(FadeOutImage(3, orangeKeyUI));
             // The key icon stays visible. Only the message fades.
             orangeKey.gameObject.SetActive(true);
         }
         if (keyIndex == 2)
         {
-            blueKeyUI.gameObject.SetActive(true);
             CheckAnimation();
+            blueKeyUI.gameObject.SetActive(true);
             StartCoroutine(FadeOutImage(3, blueKeyUI));
             blueKey.gameObject.SetActive(true);
         }
         if (keyIndex == 3)
         {
-            purpleKeyUI.gameObject.SetActive(true);
             CheckAnimation();
+            purpleKeyUI.gameObject.SetActive(true);
             StartCoroutine(FadeOutImage(3, purpleKeyUI));
             purpleKey.gameObject.SetActive(true);
         }
