@@ -28,19 +28,19 @@ public class DoorOpener : MonoBehaviour
     public void Unlock(List<Key> keyList)
     {
         Debug.Log(keyIndex);
-        bool tmp = false;
+        bool keyFound = false;
         foreach (Key k in keyList)
         {
             if (k.keyIndex == keyIndex)
             {
-                tmp = true;
+                keyFound = true;
                 locked = false;
                 doorRotator.GetComponent<Animator>().SetBool("Open", true);
                 Main._instance.myUiManger.ShowDoorUI(k.keyIndex);
             }
         }
 
-        if (!tmp)
+        if (!keyFound)
         {
             Main._instance.myUiManger.ShowMissingKeyUI();
         }
