@@ -161,12 +161,12 @@ public class UIManager : MonoBehaviour
         animatedGroup = image;
         yield return new WaitForSeconds(time);
 
-        float tmpTime = 2f;
+        float remainingTime = 2f;
         
-        while (tmpTime > 0)
+        while (remainingTime > 0)
         {
-            image.alpha = tmpTime / 2;
-            tmpTime -= Time.fixedDeltaTime;
+            image.alpha = remainingTime / 2;
+            remainingTime -= Time.fixedDeltaTime;
             yield return new WaitForFixedUpdate();
         }
         
