@@ -21,17 +21,17 @@ public class KeyManager : MonoBehaviour
     {
         // The integer Random.Range excludes the max, so Count 4 gives 0 to 3. An empty list gives
         // 0 and the indexing throws.
-        int _1Key = Random.Range(0, _1keyPos.Count);
-        Debug.Log(_1Key);
-        GameObject key1 = Instantiate(key1Prefab, _1keyPos[_1Key].transform.position, Quaternion.identity);
+        int key1PosIndex = Random.Range(0, _1keyPos.Count);
+        Debug.Log(key1PosIndex);
+        GameObject key1 = Instantiate(key1Prefab, _1keyPos[key1PosIndex].transform.position, Quaternion.identity);
         // Parented to the spot, so the key moves with it.
-        key1.transform.SetParent(_1keyPos[_1Key].transform);
-        int _2Key = Random.Range(0, _2keyPos.Count);
-        GameObject key2 = Instantiate(key2Prefab, _2keyPos[_2Key].transform.position, Quaternion.identity);
-        key2.transform.SetParent(_2keyPos[_2Key].transform);
-        int _3Key = Random.Range(0, _3keyPos.Count);
-        GameObject key3 = Instantiate(key3Prefab, _3keyPos[_3Key].transform.position, Quaternion.identity);
-        key3.transform.SetParent(_3keyPos[_3Key].transform);
+        key1.transform.SetParent(_1keyPos[key1PosIndex].transform);
+        int key2PosIndex = Random.Range(0, _2keyPos.Count);
+        GameObject key2 = Instantiate(key2Prefab, _2keyPos[key2PosIndex].transform.position, Quaternion.identity);
+        key2.transform.SetParent(_2keyPos[key2PosIndex].transform);
+        int key3PosIndex = Random.Range(0, _3keyPos.Count);
+        GameObject key3 = Instantiate(key3Prefab, _3keyPos[key3PosIndex].transform.position, Quaternion.identity);
+        key3.transform.SetParent(_3keyPos[key3PosIndex].transform);
     }
 
     // Update is called once per frame
